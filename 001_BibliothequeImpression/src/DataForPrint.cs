@@ -27,8 +27,8 @@ namespace Bibliotheque_Impression
         {
             // Inherited attributes are honoured here, unlike the PropertyInfo overload below.
             var p = Src.GetType().GetProperty(PropertyName).GetCustomAttribute(typeof(FormatAttribute), true) as FormatAttribute;
-            // Properties without a Format attribute are treated as Normal.
-            return p != null ? p.Value : EFormatAttribute.Normal;
+            // Properties without a Format attribute are treated as SANS.
+            return p != null ? p.Value : EFormatAttribute.SANS;
         }
         /// <summary>
         /// Reads only attributes declared directly on this property, not those inherited from
@@ -37,7 +37,7 @@ namespace Bibliotheque_Impression
         public static EFormatAttribute Format(System.Reflection.PropertyInfo Pinfo)
         {
             var p = Pinfo.GetCustomAttribute(typeof(FormatAttribute)) as FormatAttribute;
-            return p != null ? p.Value : EFormatAttribute.Normal;
+            return p != null ? p.Value : EFormatAttribute.SANS;
         }
     }
 

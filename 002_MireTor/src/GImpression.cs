@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
+using Pages = Bibliotheque_Impression.Pages;
 
 namespace MireTor
 {
@@ -94,7 +95,7 @@ namespace MireTor
             ListereJSON.Elements.Add(new Pages.SYVITECPage18() { });
 
             // The last argument is false here and true in ImpressionDocTeo.
-            Moteur.Generate(ListereJSON, MoteurImpression.EModeSave.Complet, Format == ETypeFichier.DOC? MoteurImpression.ETypeDoc.Docx: MoteurImpression.ETypeDoc.Pdf, FichierDest,false);
+            Moteur.Generate(ListereJSON, MoteurImpression.EModeSave.DISQUE, Format == ETypeFichier.DOC? MoteurImpression.ETypeDoc.DOCX: MoteurImpression.ETypeDoc.PDF, FichierDest,false);
 
         }
 
@@ -188,7 +189,7 @@ namespace MireTor
                 ListereJSON.Elements.Add(new Pages.SYVITECTeoSuggestion() { Data = objImpression.PageSuggestion });
             }
 
-            Moteur.Generate(ListereJSON, MoteurImpression.EModeSave.Complet, Format == ETypeFichier.DOC ? MoteurImpression.ETypeDoc.Docx : MoteurImpression.ETypeDoc.Pdf, FichierDest,true);
+            Moteur.Generate(ListereJSON, MoteurImpression.EModeSave.DISQUE, Format == ETypeFichier.DOC ? MoteurImpression.ETypeDoc.DOCX : MoteurImpression.ETypeDoc.PDF, FichierDest,true);
 
         }
         public void ImpressionDocRGPD(String FichierSource, String FichierDest, ETypeFichier Format, String code)
@@ -205,7 +206,7 @@ namespace MireTor
                 ListereJSON.Elements.Add(new Pages.SYVITEC_RGPD_Page1() { Data = objImpression.RGPD_Page1 });
             }
 
-            Moteur.Generate(ListereJSON, MoteurImpression.EModeSave.Complet, Format == ETypeFichier.DOC ? MoteurImpression.ETypeDoc.Docx : MoteurImpression.ETypeDoc.Pdf, FichierDest,false);
+            Moteur.Generate(ListereJSON, MoteurImpression.EModeSave.DISQUE, Format == ETypeFichier.DOC ? MoteurImpression.ETypeDoc.DOCX : MoteurImpression.ETypeDoc.PDF, FichierDest,false);
         }
         
         public void ImageGraphFlux(String FichierSource, String FichierDest)

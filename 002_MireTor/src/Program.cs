@@ -214,6 +214,7 @@ namespace MireTor
 			Console.Write(ret);
 			Console.WriteLine("");
 			Console.WriteLine("Un fichier result.txt a été généré");
+			File.WriteAllText(".\\result.txt", ret);
 		}
 
 		/// <summary>

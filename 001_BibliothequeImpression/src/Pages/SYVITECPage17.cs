@@ -63,12 +63,12 @@ namespace Bibliotheque_Impression.Pages
         internal override List<WSection> GeneratePageCode()
         {
             return GeneratePageTableauCode(
-                                            Arrays: Data.Arrays,
-                                            Largeur: 840,
-                                            Titre1: "Feuille de route des conseils",
-                                            ColWidths: new List<List<int>>() { new List<int>() { 100, 130, 350, 80, 50 } },
-                                            Police: 15,
-                                            Condition2: Data.Isteo ? new List<List<HorizontalAlignment>>() { new List<HorizontalAlignment>() { HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left } } : null
+                                            DataSource: Data.Arrays,
+                                            largeur: 840,
+                                            Titre: "Feuille de route des conseils",
+                                            tailleCol: new List<List<int>>() { new List<int>() { 100, 130, 350, 80, 50 } },
+                                            nbLigneMax: 15,
+                                            HorizontalAlignement: Data.Isteo ? new List<List<HorizontalAlignment>>() { new List<HorizontalAlignment>() { HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left } } : null
 
                                             );
         }

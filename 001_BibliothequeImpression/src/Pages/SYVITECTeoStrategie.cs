@@ -55,12 +55,12 @@ namespace Bibliotheque_Impression.Pages
             // Column widths 120+280+150+150 add up to 700, less than the width of 840; one list of
             // four widths and four alignments is given for the single table.
             return GeneratePageTableauCode(
-                                        Arrays: Data.Arrays,
-                                        Largeur: 840,
-                                        Titre1: "Stratégies envisageables",
-                                        ColWidths: new List<List<int>>() { new List<int>() { 120, 280, 150, 150 } },
-                                        Police: 15,
-                                        Condition2: new List<List<HorizontalAlignment>>() { new List<HorizontalAlignment>() { HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left } }
+                                        DataSource: Data.Arrays,
+                                        largeur: 840,
+                                        Titre: "Stratégies envisageables",
+                                        tailleCol: new List<List<int>>() { new List<int>() { 120, 280, 150, 150 } },
+                                        nbLigneMax: 15,
+                                        HorizontalAlignement: new List<List<HorizontalAlignment>>() { new List<HorizontalAlignment>() { HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left, HorizontalAlignment.Left } }
                                         );
         }
 

@@ -1,0 +1,3 @@
+namespace Bibliotheque_Impression.Facades
+{
+}
