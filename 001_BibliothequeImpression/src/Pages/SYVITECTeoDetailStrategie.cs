@@ -34,10 +34,9 @@ namespace Bibliotheque_Impression.Pages
             Data = new DataSYVITECTeoDetailStrategie();
             if (CheminFichier != null)
             {
-                // The path is split on backslashes only: "C:\\a\\b.docx" gives template "b.docx"
-                // and folder "C:\\a\\". A path using forward slashes leaves the whole path as the
-                // name and an empty folder.
-                NomTemplate = CheminFichier.Split('\\').Last();
+                // The path is split on either separator: "C:\\a\\b.docx" gives template "b.docx"
+                // and folder "C:\\a\\"; under Mono, FileInfo.FullName uses forward slashes.
+                NomTemplate = CheminFichier.Split('\\', '/').Last();
                 TemplatePath = CheminFichier.Substring(0, CheminFichier.Length - NomTemplate.Length);
             }
         }
