@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
+using System.Text.RegularExpressions;
 using MireTor;
 using Xunit;
 
@@ -14,9 +16,14 @@ namespace MireTor.Tests
     /// </summary>
     internal static class Outils
     {
-        internal static string Lancer(params string[] args)
+        internal static void Dossier()
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        }
+
+        internal static string Lancer(params string[] args)
+        {
+            Dossier();
             var sortie = new StringWriter();
             var ancienne = Console.Out;
             Console.SetOut(sortie);
@@ -34,8 +41,15 @@ namespace MireTor.Tests
         internal static string Docx(string chemin, string partie = "word/document.xml")
         {
             using (var zip = ZipFile.OpenRead(chemin))
-            using (var lecteur = new StreamReader(zip.GetEntry(partie).Open()))
-                return lecteur.ReadToEnd();
+                return string.Concat(zip.Entries.Where(e => e.FullName.StartsWith(partie)).Select(e => new StreamReader(e.Open()).ReadToEnd()));
+        }
+
+        /// <summary>
+        /// The text of each paragraph of a document.xml, the paragraphs joined by "|".
+        /// </summary>
+        internal static string Texte(string xml)
+        {
+            return string.Join("|", Regex.Matches(xml, "<w:p[ >].*?</w:p>").Cast<Match>().Select(p => string.Concat(Regex.Matches(p.Value, "<w:t[^>]*>([^<]*)</w:t>").Cast<Match>().Select(t => t.Groups[1].Value))));
         }
 
         internal static string Pdf(string chemin)
