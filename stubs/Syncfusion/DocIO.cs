@@ -951,6 +951,12 @@ namespace Syncfusion.DocIO.DLS
                 serie.Element(c + "tx").ReplaceNodes(new XElement(c + "strRef", new XElement(c + "f", "Feuil1!$" + Colonne(k) + "$1")));
                 serie.Element(c + "cat").ReplaceNodes(new XElement(c + "strRef", new XElement(c + "f", "Feuil1!$A$2:$A$" + n)));
                 serie.Element(c + "val").ReplaceNodes(new XElement(c + "numRef", new XElement(c + "f", "Feuil1!$" + Colonne(k) + "$2:$" + Colonne(k) + "$" + n)));
+                // Each series gets its own colour, so that a reader without the template's theme
+                // still draws it.
+                XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+                var remplissage = new XElement(a + "solidFill", new XElement(a + "srgbClr", new XAttribute("val", WordDocument.Hex(Syncfusion.Graphique.Couleurs[(k - 1) % Syncfusion.Graphique.Couleurs.Length]))));
+                serie.Elements(c + "spPr").Remove();
+                serie.Element(c + "tx").AddAfterSelf(new XElement(c + "spPr", groupes[0].Name.LocalName.StartsWith("bar") ? remplissage : new XElement(a + "ln", new XAttribute("w", 22225), remplissage)));
                 if (suivant != null)
                     suivant.AddBeforeSelf(serie);
                 else

@@ -12,7 +12,7 @@ namespace Syncfusion
 {
     internal static class Graphique
     {
-        private static readonly Color[] Couleurs = { Color.SteelBlue, Color.DarkOrange, Color.SeaGreen, Color.Firebrick, Color.MediumPurple, Color.SaddleBrown, Color.HotPink, Color.Gray, Color.Olive, Color.DarkCyan };
+        internal static readonly Color[] Couleurs = { Color.SteelBlue, Color.DarkOrange, Color.SeaGreen, Color.Firebrick, Color.MediumPurple, Color.SaddleBrown, Color.HotPink, Color.Gray, Color.Olive, Color.DarkCyan };
 
         internal static bool Nombre(string texte, out double valeur)
         {
