@@ -27,39 +27,38 @@ namespace MireTor
         }
         /// <summary>
         /// Sends the file's content and name to the import route; Resultat takes the API's
-        /// message.
+        /// message, a JSON string on success and the Message of a refusal.
         /// </summary>
         public string Send(Guid Token, string FichierSource)
         {
-            result = Poster(UrlApiLanleVo + ImportAPI, new { Token, TokenApp, CodeApp, IdApp, NomFichier = Path.GetFileName(FichierSource), Fichier = File.ReadAllBytes(FichierSource) });
+            using (HttpClient client = new HttpClient())
+            {
+                string json = JsonConvert.SerializeObject(new { Token, TokenApp, CodeApp, IdApp, NomFichier = Path.GetFileName(FichierSource), Fichier = File.ReadAllBytes(FichierSource) });
+                HttpResponseMessage reponse = client.PostAsync(UrlApiLanleVo + ImportAPI, new StringContent(json, Encoding.UTF8, "application/json")).GetAwaiter().GetResult();
+                string corps = reponse.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                result = reponse.IsSuccessStatusCode ? JsonConvert.DeserializeObject<string>(corps) : JsonConvert.DeserializeAnonymousType(corps, new { Message = "" }).Message;
+            }
             return result;
         }
 
         /// <summary>
-        /// Resultat takes the user's token, or the API's message when the login is refused.
+        /// Resultat takes the user's token, or the Message of the API's refusal.
         /// </summary>
         public string GetToken(string LogCabinet, string Login, string Pass)
         {
-            result = Poster(UrlApiLanleVo + ConnexionAPI, new { LogCabinet, Login, Pass, TokenApp, CodeApp, IdApp });
+            using (HttpClient client = new HttpClient())
+            {
+                string json = JsonConvert.SerializeObject(new { LogCabinet, Login, Pass, TokenApp, CodeApp, IdApp });
+                HttpResponseMessage reponse = client.PostAsync(UrlApiLanleVo + ConnexionAPI, new StringContent(json, Encoding.UTF8, "application/json")).GetAwaiter().GetResult();
+                string corps = reponse.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                result = reponse.IsSuccessStatusCode ? JsonConvert.DeserializeObject<string>(corps) : JsonConvert.DeserializeAnonymousType(corps, new { Message = "" }).Message;
+            }
             return result;
         }
 
         public void Connect(Guid Token)
         {
             Process.Start(UrlSiteLanleVo + "/Login/ConnexionToken?token=" + Token);
-        }
-
-        /// <summary>
-        /// A success answers the value as a JSON string, a refusal a JSON object with a Message.
-        /// </summary>
-        private static string Poster(string url, object donnees)
-        {
-            using (var client = new HttpClient())
-            {
-                var reponse = client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(donnees), Encoding.UTF8, "application/json")).GetAwaiter().GetResult();
-                string corps = reponse.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-                return reponse.IsSuccessStatusCode ? JsonConvert.DeserializeObject<string>(corps) : JsonConvert.DeserializeAnonymousType(corps, new { Message = "" }).Message;
-            }
         }
     }
 }

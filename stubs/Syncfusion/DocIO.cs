@@ -34,7 +34,7 @@ namespace Syncfusion.DocIO.DLS
     public enum TextWrappingStyle { Inline, InFrontOfText }
     public enum ShapeHorizontalAlignment { None, Left, Center, Right }
 
-    public class WordDocument : IDisposable
+    public class WordDocument
     {
         internal WordprocessingDocument Paquet;
         public List<WSection> Sections { get; } = new List<WSection>();
@@ -274,6 +274,10 @@ namespace Syncfusion.DocIO.DLS
             }
             foreach (var cellule in corps.Descendants<W.TableCell>().Where(c => !c.Elements<W.Paragraph>().Any()).ToList())
                 cellule.Append(new W.Paragraph());
+            // Drawings brought from several templates are numbered anew, as a reader wants each id once.
+            int numero = 1;
+            foreach (var dessin in corps.Descendants().Where(e => e.LocalName == "docPr"))
+                dessin.SetAttribute(new OpenXmlAttribute("id", "", (numero++).ToString()));
             Paquet.MainDocumentPart.Document.Body = corps;
             Paquet.MainDocumentPart.Document.Save();
             using (Paquet.Clone(flux)) { }
@@ -282,11 +286,6 @@ namespace Syncfusion.DocIO.DLS
         public void Close()
         {
             Paquet.Dispose();
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
 
         internal static void AjouterTexte(W.Run r, string texte)
@@ -422,9 +421,6 @@ namespace Syncfusion.DocIO.DLS
 
     public class WField : Entity
     {
-        internal W.SimpleField Champ;
-        internal WField(W.SimpleField champ) { Champ = champ; }
-        public string FieldCode { get { return Champ.Instruction?.Value; } }
     }
 
     public interface IWParagraph
@@ -453,7 +449,7 @@ namespace Syncfusion.DocIO.DLS
                     var r = e as W.Run;
                     var chart = r?.Descendants<DocumentFormat.OpenXml.Drawing.Charts.ChartReference>().FirstOrDefault();
                     if (e is W.SimpleField)
-                        liste.Add(new WField((W.SimpleField)e));
+                        liste.Add(new WField());
                     else if (chart != null)
                         liste.Add(new WChart(Document, chart.Id));
                     else if (r?.GetFirstChild<W.Drawing>() != null)
@@ -501,8 +497,8 @@ namespace Syncfusion.DocIO.DLS
                 part.FeedData(ms);
             }
             string id = Document.Paquet.MainDocumentPart.GetIdOfPart(part);
-            const string modele = "<w:drawing xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><wp:inline xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\"><wp:extent cx=\"1\" cy=\"1\"/><wp:docPr id=\"{1}\" name=\"Image{1}\"/><a:graphic xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\"><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:nvPicPr><pic:cNvPr id=\"0\" name=\"Image{1}.png\"/><pic:cNvPicPr/></pic:nvPicPr><pic:blipFill><a:blip r:embed=\"{0}\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"/><a:stretch><a:fillRect/></a:stretch></pic:blipFill><pic:spPr><a:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"1\" cy=\"1\"/></a:xfrm><a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom></pic:spPr></pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing>";
-            var r = P.AppendChild(new W.Run(new W.Drawing(string.Format(modele, id, Math.Abs(id.GetHashCode() % 100000) + 1))));
+            const string modele = "<w:drawing xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><wp:inline xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\"><wp:extent cx=\"1\" cy=\"1\"/><wp:docPr id=\"1\" name=\"Image\"/><a:graphic xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\"><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:nvPicPr><pic:cNvPr id=\"0\" name=\"Image.png\"/><pic:cNvPicPr/></pic:nvPicPr><pic:blipFill><a:blip r:embed=\"{0}\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"/><a:stretch><a:fillRect/></a:stretch></pic:blipFill><pic:spPr><a:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"1\" cy=\"1\"/></a:xfrm><a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom></pic:spPr></pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing>";
+            var r = P.AppendChild(new W.Run(new W.Drawing(string.Format(modele, id))));
             var picture = new WPicture(r);
             picture.Width = image.Width * 72f / image.HorizontalResolution;
             picture.Height = image.Height * 72f / image.VerticalResolution;

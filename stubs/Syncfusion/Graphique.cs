@@ -24,7 +24,7 @@ namespace Syncfusion
         /// Row 0: series names from column 1 on; column 0: category labels; each numeric cell is
         /// a point, text and empty cells are gaps. One bar or line series per column.
         /// </summary>
-        internal static void Dessiner(object[][] table, bool barres, Stream sortie, int largeur = 900, int hauteur = 500)
+        internal static void Dessiner(object[][] table, bool barres, Stream sortie)
         {
             int n = table.Length - 1, m = table.Max(l => l.Length) - 1;
             var valeurs = new double?[m, Math.Max(n, 0)];
@@ -37,6 +37,7 @@ namespace Syncfusion
                 }
             var presentes = Enumerable.Range(0, m).Where(k => Enumerable.Range(0, n).Any(i => valeurs[k, i].HasValue)).ToList();
             var toutes = presentes.SelectMany(k => Enumerable.Range(0, n).Where(i => valeurs[k, i].HasValue).Select(i => valeurs[k, i].Value)).ToList();
+            const int largeur = 900, hauteur = 500;
             double min = Math.Min(0, toutes.DefaultIfEmpty(0).Min()), max = Math.Max(0, toutes.DefaultIfEmpty(1).Max());
             if (max - min < 1e-9)
                 max = min + 1;
@@ -99,7 +100,7 @@ namespace Syncfusion
 
 namespace Syncfusion.ExcelChartToImageConverter
 {
-    public enum ScalingMode { Normal, Best }
+    public enum ScalingMode { Normal }
 
     public class ChartToImageConverter
     {

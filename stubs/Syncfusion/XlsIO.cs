@@ -38,15 +38,12 @@ namespace Syncfusion.XlsIO
 
         internal Application()
         {
-            Workbooks = new Workbooks(this);
+            Workbooks = new Workbooks();
         }
     }
 
     public class Workbooks
     {
-        private readonly Application Application;
-        internal Workbooks(Application application) { Application = application; }
-
         public IWorkbook Open(string chemin)
         {
             var classeur = new Classeur();
@@ -56,7 +53,7 @@ namespace Syncfusion.XlsIO
                 foreach (var s in doc.WorkbookPart.Workbook.Sheets.Elements<X.Sheet>())
                 {
                     var part = (WorksheetPart)doc.WorkbookPart.GetPartById(s.Id);
-                    var feuille = new Feuille(Application, s.Name);
+                    var feuille = new Feuille();
                     foreach (var cellule in part.Worksheet.Descendants<X.Cell>())
                     {
                         int ligne, colonne;
@@ -101,16 +98,8 @@ namespace Syncfusion.XlsIO
 
     internal class Feuille : IWorksheet, ITabSheet
     {
-        internal readonly Application Application;
-        internal readonly string Nom;
         internal readonly Dictionary<Tuple<int, int>, string> Cellules = new Dictionary<Tuple<int, int>, string>();
         public List<IChartShape> Charts { get; } = new List<IChartShape>();
-
-        internal Feuille(Application application, string nom)
-        {
-            Application = application;
-            Nom = nom;
-        }
 
         public IRange Range { get { return new Plage(this, 1, 1, 1, 1); } }
 
@@ -208,13 +197,11 @@ namespace Syncfusion.XlsIO
     internal class Graphe : IChartShape
     {
         private readonly bool Barres;
-        private readonly Feuille Feuille;
         public IRange DataRange { get; set; }
 
         internal Graphe(Feuille feuille, XDocument x)
         {
             XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
-            Feuille = feuille;
             Barres = x.Descendants(c + "plotArea").Elements().First(e => e.Elements(c + "ser").Any()).Name.LocalName.StartsWith("bar");
             var cellules = x.Descendants(c + "ser").Descendants(c + "f").SelectMany(f => f.Value.Split('!').Last().Split(':')).Select(a => { int l, co; Feuille.Adresse(a, out l, out co); return Tuple.Create(l, co); }).ToList();
             DataRange = cellules.Count == 0 ? feuille.UsedRange : new Plage(feuille, cellules.Min(t => t.Item1), cellules.Min(t => t.Item2), cellules.Max(t => t.Item1), cellules.Max(t => t.Item2));
@@ -222,8 +209,7 @@ namespace Syncfusion.XlsIO
 
         public void SaveAsImage(Stream flux)
         {
-            var converter = Feuille.Application.ChartToImageConverter;
-            Graphique.Dessiner(((Plage)DataRange).Tableau(), Barres, flux, converter.ScalingMode == Syncfusion.ExcelChartToImageConverter.ScalingMode.Best ? 1200 : 900, converter.ScalingMode == Syncfusion.ExcelChartToImageConverter.ScalingMode.Best ? 660 : 500);
+            Graphique.Dessiner(((Plage)DataRange).Tableau(), Barres, flux);
         }
     }
 }
