@@ -87,7 +87,7 @@ namespace Syncfusion.DocIO.DLS
             }
             if (corps.HasChildren)
                 Sections.Add(new WSection(this, corps, null));
-            foreach (var p in Sections.SelectMany(s => s.Corps.Descendants<W.Paragraph>()).ToList())
+            foreach (var p in TousParagraphes().ToList())
                 SimplifierChamps(p);
         }
 
@@ -1002,7 +1002,7 @@ namespace Syncfusion.DocIO.DLS
         internal object[][] Tableau(out bool barres)
         {
             var x = Lire();
-            barres = x.Descendants(c + "plotArea").Elements().First(e => e.Elements(c + "ser").Any()).Name.LocalName.StartsWith("bar");
+            barres = Syncfusion.Graphique.Barres(x);
             var series = x.Descendants(c + "ser").ToList();
             Func<XElement, string, Dictionary<int, string>> points = (e, nom) => e?.Descendants(c + nom).FirstOrDefault()?.Elements(c + "pt").ToDictionary(p => (int)p.Attribute("idx"), p => p.Element(c + "v").Value) ?? new Dictionary<int, string>();
             var categories = points(series.FirstOrDefault()?.Element(c + "cat"), "strCache");

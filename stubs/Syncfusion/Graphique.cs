@@ -7,12 +7,23 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Syncfusion
 {
     internal static class Graphique
     {
         internal static readonly Color[] Couleurs = { Color.SteelBlue, Color.DarkOrange, Color.SeaGreen, Color.Firebrick, Color.MediumPurple, Color.SaddleBrown, Color.HotPink, Color.Gray, Color.Olive, Color.DarkCyan };
+
+        /// <summary>
+        /// True when the chart's first plot group is a bar chart; any other group is drawn as
+        /// lines.
+        /// </summary>
+        internal static bool Barres(XDocument x)
+        {
+            XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
+            return x.Descendants(c + "plotArea").Elements().First(e => e.Elements(c + "ser").Any()).Name.LocalName.StartsWith("bar");
+        }
 
         internal static bool Nombre(string texte, out double valeur)
         {

@@ -178,15 +178,15 @@ namespace Syncfusion.DocToPDFConverter
         private void Dessin(W.Run r)
         {
             var image = new MemoryStream();
-            var chart = new WParagraph(Document, new W.Paragraph(r.CloneNode(true))).ChildEntities.FirstOrDefault();
+            var reference = r.Descendants<DocumentFormat.OpenXml.Drawing.Charts.ChartReference>().FirstOrDefault();
             var taille = r.Descendants().First(e => e.LocalName == "extent");
             double largeur = long.Parse(taille.GetAttribute("cx", "").Value) / 12700.0, hauteur = long.Parse(taille.GetAttribute("cy", "").Value) / 12700.0;
-            if (chart is WChart)
+            if (reference != null)
             {
                 if (Document.ChartToImageConverter == null)
                     return;
                 bool barres;
-                var table = ((WChart)chart).Tableau(out barres);
+                var table = new WChart(Document, reference.Id).Tableau(out barres);
                 Graphique.Dessiner(table, barres, image);
             }
             else

@@ -202,7 +202,7 @@ namespace Syncfusion.XlsIO
         internal Graphe(Feuille feuille, XDocument x)
         {
             XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
-            Barres = x.Descendants(c + "plotArea").Elements().First(e => e.Elements(c + "ser").Any()).Name.LocalName.StartsWith("bar");
+            Barres = Graphique.Barres(x);
             var cellules = x.Descendants(c + "ser").Descendants(c + "f").SelectMany(f => f.Value.Split('!').Last().Split(':')).Select(a => { int l, co; Feuille.Adresse(a, out l, out co); return Tuple.Create(l, co); }).ToList();
             DataRange = cellules.Count == 0 ? feuille.UsedRange : new Plage(feuille, cellules.Min(t => t.Item1), cellules.Min(t => t.Item2), cellules.Max(t => t.Item1), cellules.Max(t => t.Item2));
         }
