@@ -118,7 +118,7 @@ namespace Bibliotheque_Impression
         internal virtual List<WSection> GeneratePageCode()
         {
 
-            return null;
+            return new List<WSection>();
         }
 
         internal virtual List<WSection> GeneratePageCodeWithSource(WordDocument docSource = null)
@@ -427,7 +427,7 @@ namespace Bibliotheque_Impression
 
                             text.CharacterFormat.FontName = "Arial";
                             text.CharacterFormat.FontSize = 10;
-                            if (tailleCol != null && tailleCol[NumTable].Count >= i + 1)
+                            if (tailleCol != null && tailleCol[NumTable].Count > i + 1)
                             {
                                 cell.Width = tailleCol[NumTable][i + 1];
                             }
@@ -583,8 +583,7 @@ namespace Bibliotheque_Impression
                 || TypeRemplissage == ETypeRemplissage.none
                 || TypeRemplissage.HasFlag(ETypeRemplissage.PublipostageMultiTable))
             {
-                // In paragraph mode, the merged template is imported into source directly and w
-                // stays null.
+                // In paragraph mode, the merged template is imported into source directly.
                 if(paragraph)
                 {
                     GeneratePageTemplateWithSource(source);
@@ -633,11 +632,11 @@ namespace Bibliotheque_Impression
                 source.ImportSection(this.GeneratePageTemplate());
             }
 
-            // Paragraph pages need w, which is set only by the non-paragraph template branch.
-            // NoBreak joins the page to the preceding section without a page break.
+            // NoBreak on the section this page left last in source joins the page to the
+            // preceding section without a page break.
             if(this.TypePage == ETypePage.Paragraphe)
             {
-                w.BreakCode = SectionBreakCode.NoBreak;
+                source.LastSection.BreakCode = SectionBreakCode.NoBreak;
             }
 
             return source;
@@ -646,7 +645,7 @@ namespace Bibliotheque_Impression
 
         /// <summary>
         /// Opens the template and merges it by fill type, returning its last section. If the file
-        /// does not exist, the last section of an empty document is returned unmerged.
+        /// does not exist, an empty section is returned unmerged.
         /// </summary>
         internal WSection GeneratePageTemplate()
         {
@@ -656,7 +655,7 @@ namespace Bibliotheque_Impression
                 //Opens the template document
 
 
-                FileStream fs = new FileStream(this.TemplatePath + this.NomTemplate, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                FileStream fs = new FileStream(this.TemplatePath + this.NomTemplate, FileMode.Open, FileAccess.Read, FileShare.Read);
                 document.Open(fs, FormatType.Docx);
                 fs.Dispose();
                 // Fields with no data are cleared, and the paragraphs and groups left empty are
@@ -667,7 +666,7 @@ namespace Bibliotheque_Impression
 
                 //Performs mail merge
 
-                switch (this.TypeRemplissage)
+                switch (this.TypeRemplissage & ~(ETypeRemplissage.Graphe | ETypeRemplissage.Code))
                 {
                     case ETypeRemplissage.PublipostageTable:
 
@@ -711,6 +710,10 @@ namespace Bibliotheque_Impression
                         break;
                 }
             }
+            else
+            {
+                document.AddSection();
+            }
 
 
             var result = document.LastSection;
@@ -728,7 +731,7 @@ namespace Bibliotheque_Impression
             if (File.Exists(this.TemplatePath + this.NomTemplate))
             {
                 //Opens the template document
-                FileStream fs = new FileStream(this.TemplatePath + this.NomTemplate, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                FileStream fs = new FileStream(this.TemplatePath + this.NomTemplate, FileMode.Open, FileAccess.Read, FileShare.Read);
                 document.Open(fs, FormatType.Docx);
                 fs.Dispose();
                 document.MailMerge.RemoveEmptyParagraphs = true;
@@ -737,7 +740,7 @@ namespace Bibliotheque_Impression
 
                 //Performs mail merge
 
-                switch (this.TypeRemplissage)
+                switch (this.TypeRemplissage & ~(ETypeRemplissage.Graphe | ETypeRemplissage.Code))
                 {
                     case ETypeRemplissage.PublipostageTable:
 
@@ -778,6 +781,10 @@ namespace Bibliotheque_Impression
                         document.MailMerge.Execute(dicoInitial10.Select(w => w.Key).ToArray(), dicoInitial10.Select(o => o.Value).ToArray());
                         break;
                 }
+            }
+            else
+            {
+                document.AddSection();
             }
             document.LastSection.HeadersFooters.Footer.LinkToPrevious = true;
             docSource.ImportSection(document.LastSection);
@@ -843,7 +850,7 @@ namespace Bibliotheque_Impression
                             formatst = "dd/MM/yyyy";
                             break;
                         case EFormatAttribute.Date_Heure:
-                            formatst = "dd/MM/yyyy à hh:mm";
+                            formatst = "dd/MM/yyyy à HH:mm";
                             break;
                         case EFormatAttribute.Monaitre:
                             formatst = "C0";

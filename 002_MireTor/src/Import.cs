@@ -1366,8 +1366,9 @@ namespace MireTor
 
         #region initialisation
         /// <summary>
-        /// The catalogue is loaded once, on the first lookup. SingleOrDefault gives null for an
-        /// unknown index and throws if an index appears twice.
+        /// The catalogue is loaded once, on the first lookup that finds its file; until then every
+        /// index gives null. SingleOrDefault gives null for an unknown index and throws if an index
+        /// appears twice.
         /// </summary>
         private static DescriptionAccompagnement GetsDescription(int Index)
         {
@@ -1376,7 +1377,7 @@ namespace MireTor
             {
                 Import.InitListDescritionAccompagement();
             }
-            return Accompagements.SingleOrDefault(w => w.Index == Index);
+            return Accompagements?.SingleOrDefault(w => w.Index == Index);
         }
 
         private static void InitListDescritionAccompagement()

@@ -196,9 +196,8 @@ namespace MireTor
 
 			Bibliotheque_Impression.TimeWatcher.Stop();
 
-			// The sum is taken in milliseconds but passed to the TimeSpan constructor as ticks, so
-			// the total line is built from that raw millisecond count.
-			string tim = "Total: " + new TimeSpan((long)Bibliotheque_Impression.TimeWatcher.LstResult.Sum(w => w.Item1.TotalMilliseconds)).ToString("G");
+			// The total is the sum of the steps' ticks.
+			string tim = "Total: " + new TimeSpan((long)Bibliotheque_Impression.TimeWatcher.LstResult.Sum(w => w.Item1.Ticks)).ToString("G");
 			foreach (Tuple<TimeSpan, string> result in Bibliotheque_Impression.TimeWatcher.LstResult)
 			{
 				tim += Environment.NewLine + result.Item2 + ": " + result.Item1.ToString("G");

@@ -67,6 +67,31 @@ namespace MireTor.Tests
             Assert.Contains("c9", tableaux[1]);
             Assert.Contains("w:orient=\"landscape\"", xml);
             Assert.Contains("FF0000", tableaux[0]);
+            // Four widths for a five-column table: the last column takes the default width.
+            var strategie = new SYVITECTeoStrategie();
+            strategie.Data.LstStrategie.Add(new SYVITECRow(new List<string> { "a", "b", "c", "d", "e" }));
+            Assert.Contains("a|b|c|d|e", Outils.Texte(Generer("largeurs.docx", MoteurImpression.ETypeDoc.DOCX, strategie)));
+        }
+
+        [Fact]
+        public void PageParagrapheSansSautDePage()
+        {
+            string xml = Generer("paragraphe.docx", MoteurImpression.ETypeDoc.DOCX,
+                new SYVITECTeoCnil { Data = new DataSYVITECPage0 { NomClient = "DUPONT" } },
+                new SYVITECPageContextSituation2 { TypePage = ETypePage.Paragraphe });
+            Assert.Single(Regex.Matches(xml, "<w:type w:val=\"continuous\" />"));
+        }
+
+        [Fact]
+        public void PageCodeEtPublipostageFusionneLeModele()
+        {
+            string dossier = Path.Combine(Path.GetTempPath(), "garde") + "/";
+            Directory.CreateDirectory(dossier);
+            File.Copy("Template/AG2Rpage0-entete.docx", dossier + "SYVITECGarde.docx", true);
+            var garde = new SYVITECGarde { TemplatePath = dossier };
+            garde.Data.Document.DateImpression = new DateTime(2024, 3, 5);
+            string texte = Outils.Texte(Generer("garde.docx", MoteurImpression.ETypeDoc.DOCX, garde));
+            Assert.Contains("DateImpression : 05/03/2024", texte);
         }
 
         [Fact]

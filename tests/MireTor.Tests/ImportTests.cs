@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Bibliotheque_Impression;
 using Xunit;
 
@@ -61,6 +63,11 @@ namespace MireTor.Tests
             var inconnu = Importer("ACCOMPDETAIL;1;1", "ACCOMPDETAIL;1;99").PageAccompagnementAvance.Rows;
             Assert.Equal(2, inconnu.Count);
             Assert.Equal("Maître LEROY", inconnu[1][3]);
+            // Run from a folder without Template/: every code is unknown.
+            var lignesExport = File.ReadAllLines("exemples/export.txt").ToList();
+            typeof(Import).GetField("Accompagements", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            Environment.CurrentDirectory = Path.GetTempPath();
+            Assert.Single(Import.GetImport(lignesExport).PageAccompagnementAvance.Rows);
         }
     }
 }

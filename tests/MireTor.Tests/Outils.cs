@@ -29,6 +29,8 @@ namespace MireTor.Tests
             Console.SetOut(sortie);
             try
             {
+                // Each run starts with an empty result, as in a new process.
+                typeof(GImpression).Assembly.EntryPoint.DeclaringType.GetField("ret", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
                 typeof(GImpression).Assembly.EntryPoint.Invoke(null, new object[] { args });
             }
             finally

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -13,7 +14,10 @@ namespace MireTor.Tests
         [Fact]
         public void ImpDocFusionneLesPagesDeLExport()
         {
-            Outils.Lancer("IMP", "exemples/export.txt", "imp.docx", "doc");
+            // Another report reading the templates at the same time.
+            var lus = Directory.GetFiles("Template", "*.docx", SearchOption.AllDirectories).Select(f => new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.Read)).ToList();
+            Assert.StartsWith(Environment.NewLine, Outils.Lancer("IMP", "exemples/export.txt", "imp.docx", "doc"));
+            lus.ForEach(f => f.Dispose());
             string xml = Outils.Texte(Outils.Docx("imp.docx"));
             Assert.Contains("NomClient : DURAND", xml);
             Assert.Contains("Période 2 : Retraite", xml);
@@ -22,6 +26,14 @@ namespace MireTor.Tests
             Assert.Contains("Bilan retraite", xml);
             Assert.DoesNotContain("MERGEFIELD", xml);
             Assert.Contains("Evts sur stock", Outils.Docx("imp.docx", "word/charts/"));
+        }
+
+        [Fact]
+        public void ImpSansStockDonneUnGraphiqueVide()
+        {
+            File.WriteAllLines("sansstock.txt", File.ReadAllLines("exemples/export.txt").Where(l => !l.StartsWith("STOCK;")));
+            Assert.StartsWith(Environment.NewLine, Outils.Lancer("IMP", "sansstock.txt", "sansstock.docx", "doc"));
+            Assert.Contains("Evts sur stock", Outils.Docx("sansstock.docx", "word/charts/"));
         }
 
         [Fact]

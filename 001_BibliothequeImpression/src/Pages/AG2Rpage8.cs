@@ -34,8 +34,7 @@ namespace Bibliotheque_Impression.Pages
         public SYVITECPage8()
         {
             TypeRemplissage = ETypeRemplissage.Publipostage;
-            // Points at the page 3 template, not a page 8 one.
-            NomTemplate = "AG2Rpage3.docx";
+            NomTemplate = "AG2Rpage8.docx";
             Data = new DataSYVITECPage8();
         }
     }

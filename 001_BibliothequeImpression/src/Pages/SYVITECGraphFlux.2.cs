@@ -31,7 +31,7 @@ namespace Bibliotheque_Impression.Pages
             // below has no section to read.
             if (NomTemplate != String.Empty && File.Exists(TemplatePath + NomTemplate))
             {
-                FileStream fileStreamPath = new FileStream(TemplatePath + NomTemplate, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                FileStream fileStreamPath = new FileStream(TemplatePath + NomTemplate, FileMode.Open, FileAccess.Read, FileShare.Read);
 
                 wordDocument.Open(fileStreamPath, FormatType.Docx);
                 // The stream can be released right after Open because the content is then held by

@@ -82,7 +82,7 @@ namespace Bibliotheque_Impression.Pages
             if (NomTemplate != String.Empty && File.Exists(TemplatePath + NomTemplate))
             {
                 //Open the file as Stream.
-                FileStream inputStream = new FileStream(TemplatePath + NomTemplate, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                FileStream inputStream = new FileStream(TemplatePath + NomTemplate, FileMode.Open, FileAccess.Read, FileShare.Read);
                 document.Open(inputStream, Syncfusion.DocIO.FormatType.Docx);
                 //Dispose the stream
                 inputStream.Dispose();
@@ -109,25 +109,19 @@ namespace Bibliotheque_Impression.Pages
                     }
                 }
 
-                // Row 0 holds the series headers, so 2 data rows take 3 chart rows. With no rows,
-                // the header row is never filled and the data stays a single null row.
+                // Row 0 holds the series headers, so 2 data rows take 3 chart rows.
                 Object[][] chartDataAge = new Object[ls + 1][];
+                chartDataAge[0] = new Object[colLength];
+                chartDataAge[0][0] = "";
+                chartDataAge[0][1] = "ecart annuel vs besoin";
+                chartDataAge[0][2] = "Evts sur stock";
+                chartDataAge[0][3] = "Evol stock";
+                chartDataAge[0][4] = "libelle Periode";
+                chartDataAge[0][5] = "courbe Etiquette Evtstock";
+                chartDataAge[0][6] = "etiquette de courbe evts stock";
+                chartDataAge[0][7] = "série 9";
                 for (int i = 0; i < ls; i++)
                 {
-                    // Fills the header row only once, during the first pass of the loop.
-                    if (i == 0)
-                    {
-                        chartDataAge[i] = new Object[colLength];
-                        chartDataAge[0][0] = "";
-                        chartDataAge[0][1] = "ecart annuel vs besoin";
-                        chartDataAge[0][2] = "Evts sur stock";
-                        chartDataAge[0][3] = "Evol stock";
-                        chartDataAge[0][4] = "libelle Periode";
-                        chartDataAge[0][5] = "courbe Etiquette Evtstock";
-                        chartDataAge[0][6] = "etiquette de courbe evts stock";
-                        chartDataAge[0][7] = "série 9";                        
-                    }
-                   
                     chartDataAge[i + 1] = new Object[colLength];
                     chartDataAge[i + 1][0] = Data.Rows[i].LibellePeriode;
                     chartDataAge[i + 1][1] = Data.Rows[i].EcartVsBesoin;

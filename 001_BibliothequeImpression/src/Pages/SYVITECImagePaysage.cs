@@ -69,7 +69,11 @@ namespace Bibliotheque_Impression.Pages
                     paragraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Center;
                     // The image is loaded from the file and drawn in front of the text at a fixed
                     // 566 x 368 size, so its aspect ratio is not preserved.
-                    IWPicture picture = paragraph.AppendPicture(System.Drawing.Image.FromFile(Fichier));
+                    IWPicture picture;
+                    using (var image = System.Drawing.Image.FromFile(Fichier))
+                    {
+                        picture = paragraph.AppendPicture(image);
+                    }
                     picture.HorizontalOrigin = HorizontalOrigin.Page;
                     picture.VerticalOrigin = VerticalOrigin.Line;
                     picture.TextWrappingStyle = TextWrappingStyle.InFrontOfText;
@@ -141,7 +145,11 @@ namespace Bibliotheque_Impression.Pages
                     // The footer is linked to the previous section so picture pages keep the
                     // footer of the page before them.
                     section.HeadersFooters.Footer.LinkToPrevious = true;
-                    IWPicture picture = paragraph.AppendPicture(System.Drawing.Image.FromFile(Fichier));
+                    IWPicture picture;
+                    using (var image = System.Drawing.Image.FromFile(Fichier))
+                    {
+                        picture = paragraph.AppendPicture(image);
+                    }
                     picture.HorizontalOrigin = HorizontalOrigin.Page;
                     picture.VerticalOrigin = VerticalOrigin.Paragraph;
                     picture.TextWrappingStyle = TextWrappingStyle.InFrontOfText;

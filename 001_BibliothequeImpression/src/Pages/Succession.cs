@@ -90,7 +90,7 @@ namespace Bibliotheque_Impression.Pages
             //chargement du template et des chiffres clefs
             if (NomTemplate != string.Empty && File.Exists(TemplatePath + NomTemplate))
             {
-                FileStream streamWord = new FileStream(TemplatePath + NomTemplate, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                FileStream streamWord = new FileStream(TemplatePath + NomTemplate, FileMode.Open, FileAccess.Read, FileShare.Read);
                 doc.Open(streamWord, Syncfusion.DocIO.FormatType.Docx);
                 streamWord.Dispose();
 
@@ -112,20 +112,17 @@ namespace Bibliotheque_Impression.Pages
                 }
                 object[][] datas = new object[nbLigne + 1][];
 
+                datas[0] = new object[nbcolClassique];
+                datas[0][0] = "";
+                datas[0][1] = "ecart annuel vs besoin";
+                datas[0][2] = "Evts sur stock";
+                datas[0][3] = "Evol stock";
+                datas[0][4] = "libelle Periode";
+                datas[0][5] = "courbe Etiquette Evtstock";
+                datas[0][6] = "etiquette de courbe evts stock";
+                datas[0][7] = "série 9";
                 for (int i = 0; i < nbLigne; i++)
                 {
-                    if (i == 0)
-                    {
-                        datas[i] = new object[nbcolClassique];
-                        datas[0][0] = "";
-                        datas[0][1] = "ecart annuel vs besoin";
-                        datas[0][2] = "Evts sur stock";
-                        datas[0][3] = "Evol stock";
-                        datas[0][4] = "libelle Periode";
-                        datas[0][5] = "courbe Etiquette Evtstock";
-                        datas[0][6] = "etiquette de courbe evts stock";
-                        datas[0][7] = "série 9";
-                    }
                     datas[i + 1] = new object[nbcolClassique];
                     datas[i + 1][0] = Data.Rows[i].LibellePeriode;
                     datas[i + 1][1] = Data.Rows[i].EcartVsBesoin;
@@ -203,7 +200,7 @@ namespace Bibliotheque_Impression.Pages
             //chargement du template et des chiffres clefs
             if (NomTemplate != string.Empty && File.Exists(TemplatePath + NomTemplate))
             {
-                FileStream streamWord = new FileStream(TemplatePath + NomTemplate, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                FileStream streamWord = new FileStream(TemplatePath + NomTemplate, FileMode.Open, FileAccess.Read, FileShare.Read);
                 doc.Open(streamWord, Syncfusion.DocIO.FormatType.Docx);
                 streamWord.Dispose();
 
@@ -226,19 +223,16 @@ namespace Bibliotheque_Impression.Pages
 
                 object[][] datas = new object[nbLigne + 1][];
 
+                datas[0] = new object[nbcolClassique];
+                datas[0][0] = "";
+                datas[0][1] = "Patrimoine cédé";
+                datas[0][2] = "Patrimoine mobilisable";
+                datas[0][3] = "libelle Periode";
+                datas[0][4] = "courbe Etiquette Evtstock";
+                datas[0][5] = "etiquette de courbe evts stock";
+                datas[0][6] = "série 9";
                 for (int i = 0; i < nbLigne; i++)
                 {
-                    if (i == 0)
-                    {
-                        datas[i] = new object[nbcolClassique];
-                        datas[0][0] = "";
-                        datas[0][1] = "Patrimoine cédé";
-                        datas[0][2] = "Patrimoine mobilisable";
-                        datas[0][3] = "libelle Periode";
-                        datas[0][4] = "courbe Etiquette Evtstock";
-                        datas[0][5] = "etiquette de courbe evts stock";
-                        datas[0][6] = "série 9";
-                    }
                     datas[i + 1] = new object[nbcolClassique];
                     datas[i + 1][0] = Data.Rows[i].LibellePeriode;
                     datas[i + 1][1] = Data.Rows[i].EventsStock;
