@@ -7,7 +7,6 @@ using Syncfusion.ExcelChartToImageConverter;
 using Bibliotheque_Impression.Pages;
 using System.Linq;
 using Syncfusion.Licensing;
-using Syncfusion.DocIO.DLS;
 
 namespace Bibliotheque_Impression
 {
