@@ -500,62 +500,62 @@ namespace Bibliotheque_Impression
         /// <summary>
         /// Merges the row horizontally so an empty row shows as one cell.
         /// </summary>
-        internal virtual void IsEmptyDesign(int ligneù, int colonneù, IWParagraph paragraphù = null, IWTextRange textRangeù = null, IWTable tableù = null, WTableCell cellù = null)
+        internal virtual void IsEmptyDesign(int ligne, int colonne, IWParagraph paragraphe = null, IWTextRange texte = null, IWTable table = null, WTableCell cellule = null)
         {
-            if (colonneù == 0)
+            if (colonne == 0)
             {
-                tableù[ligneù, colonneù].CellFormat.HorizontalMerge = CellMerge.Start;
+                table[ligne, colonne].CellFormat.HorizontalMerge = CellMerge.Start;
             }
             else
             {
-                tableù[ligneù, colonneù].CellFormat.HorizontalMerge = CellMerge.Continue;
+                table[ligne, colonne].CellFormat.HorizontalMerge = CellMerge.Continue;
             }
         }
         /// <summary>
         /// Header row: bold label and one merged cell across the row.
         /// </summary>
-        internal virtual void IsEnteteDesign(int ligneù, int colonneù, IWParagraph paragraphù = null, IWTextRange textRangeù = null, IWTable tableù = null, WTableCell cellù = null)
+        internal virtual void IsEnteteDesign(int ligne, int colonne, IWParagraph paragraphe = null, IWTextRange texte = null, IWTable table = null, WTableCell cellule = null)
         {
-            if (colonneù == 0)
+            if (colonne == 0)
             {
-                textRangeù.CharacterFormat.Bold = true;
-                tableù[ligneù, colonneù].CellFormat.HorizontalMerge = CellMerge.Start;
+                texte.CharacterFormat.Bold = true;
+                table[ligne, colonne].CellFormat.HorizontalMerge = CellMerge.Start;
             }
             else
             {
-                tableù[ligneù, colonneù].CellFormat.HorizontalMerge = CellMerge.Continue;
+                table[ligne, colonne].CellFormat.HorizontalMerge = CellMerge.Continue;
             }
         }
-        internal virtual void IsTitreDesign(int ligneù, int colonneù, IWParagraph paragraphù = null, IWTextRange textRangeù = null, IWTable tableù = null, WTableCell cellù = null)
+        internal virtual void IsTitreDesign(int ligne, int colonne, IWParagraph paragraphe = null, IWTextRange texte = null, IWTable table = null, WTableCell cellule = null)
         {
-            if (colonneù == 0)
+            if (colonne == 0)
             {
             }
             else
             {
             }
-            textRangeù.CharacterFormat.FontName = "Arial";
-            textRangeù.CharacterFormat.FontSize = 10;
-            textRangeù.CharacterFormat.Bold = true;
+            texte.CharacterFormat.FontName = "Arial";
+            texte.CharacterFormat.FontSize = 10;
+            texte.CharacterFormat.Bold = true;
         }
         /// <summary>
         /// Result cells that contain a digit or '*' are coloured red when they start with '-', and
         /// green otherwise. All result cells are bold.
         /// </summary>
-        internal virtual void IsResultDesign(int ligneù, int colonneù, IWParagraph paragraphù = null, IWTextRange textRangeù = null, IWTable tableù = null, WTableCell cellù = null)
+        internal virtual void IsResultDesign(int ligne, int colonne, IWParagraph paragraphe = null, IWTextRange texte = null, IWTable table = null, WTableCell cellule = null)
         {
-            if (Regex.Match(textRangeù.Text, "[*0-9]").Success)
+            if (Regex.Match(texte.Text, "[*0-9]").Success)
             {
-                if (textRangeù.Text != "" && textRangeù.Text[0] != '-')
+                if (texte.Text != "" && texte.Text[0] != '-')
                 {
-                    textRangeù.CharacterFormat.TextColor = Color.Green;
+                    texte.CharacterFormat.TextColor = Color.Green;
                 }
                 else
                 {
-                    textRangeù.CharacterFormat.TextColor = Color.Red;
+                    texte.CharacterFormat.TextColor = Color.Red;
                 }
             }
-            textRangeù.CharacterFormat.Bold = true;
+            texte.CharacterFormat.Bold = true;
         }
         #endregion Data Table
         #endregion

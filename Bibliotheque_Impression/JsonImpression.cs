@@ -28,12 +28,12 @@ namespace Bibliotheque_Impression
                     return;
                 }
 
-                JsonSerializer javaScriptSerializer = new JsonSerializer();
-                javaScriptSerializer.TypeNameHandling = TypeNameHandling.Objects;
-                StringReader stringRaeder = new StringReader(json);
-                JsonReader iderader = new JsonTextReader(stringRaeder);
+                JsonSerializer serializer = new JsonSerializer();
+                serializer.TypeNameHandling = TypeNameHandling.Objects;
+                StringReader stringReader = new StringReader(json);
+                JsonReader jsonReader = new JsonTextReader(stringReader);
 
-                Elements = javaScriptSerializer.Deserialize<List<JsonElementImpression>>(iderader);
+                Elements = serializer.Deserialize<List<JsonElementImpression>>(jsonReader);
             }
             catch (Exception e)
             {
@@ -82,15 +82,15 @@ namespace Bibliotheque_Impression
                 Elements = new List<JsonElementImpression>();
             }
 
-            StringWriter AW = new StringWriter(str);
+            StringWriter stringWriter = new StringWriter(str);
 
-            JsonSerializer javaScriptSerializer = new JsonSerializer();
-            javaScriptSerializer.TypeNameHandling = TypeNameHandling.Objects;
-            JsonWriter writer = new JsonTextWriter(AW);
-            javaScriptSerializer.Serialize(writer, Elements);
+            JsonSerializer serializer = new JsonSerializer();
+            serializer.TypeNameHandling = TypeNameHandling.Objects;
+            JsonWriter writer = new JsonTextWriter(stringWriter);
+            serializer.Serialize(writer, Elements);
 
             writer.Close();
-            AW.Close();
+            stringWriter.Close();
 
             return str.ToString();
         }

@@ -107,7 +107,7 @@ namespace Bibliotheque_Impression
 
                 IWorkbook xlWorkbook = application.Workbooks.Open(RepertoireTemplate + "SYVITECGraphFlux.xlsx");
 
-                IWorksheet worksheetcompare = xlWorkbook.Worksheets[0];
+                IWorksheet worksheet = xlWorkbook.Worksheets[0];
 
                 IChart objChart = ((ITabSheet)xlWorkbook.Worksheets[0]).Charts[0];
                 TimeWatcher.Start("Import des données dans excel");
@@ -125,7 +125,7 @@ namespace Bibliotheque_Impression
                     for (int j = 0; j < graphFlux.PeriodeValueEntiere.First().ValueRow.Count; j++)
                     {
                         tab[i, j] = graphFlux.PeriodeValueEntiere[i].ValueRow[j];
-                        worksheetcompare.Range[i + 1, j + 1].Value = graphFlux.PeriodeValueEntiere[i].ValueRow[j];
+                        worksheet.Range[i + 1, j + 1].Value = graphFlux.PeriodeValueEntiere[i].ValueRow[j];
                     }
                 }
                 objChart.DataRange = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + nbLigne];
@@ -154,11 +154,11 @@ namespace Bibliotheque_Impression
 
                 IWorkbook xlWorkbook = application.Workbooks.Open(RepertoireTemplate + "SYVITECGraphFluxStock.xlsx");
 
-                IWorksheet worksheetcompare = xlWorkbook.Worksheets[0];
+                IWorksheet worksheet = xlWorkbook.Worksheets[0];
 
                 IChartShape objChart = ((ITabSheet)xlWorkbook.Worksheets[0]).Charts[0];
 
-                worksheetcompare.UsedRange.AutofitColumns();
+                worksheet.UsedRange.AutofitColumns();
                 TimeWatcher.Start("Import des données dans excel");
 
                 int nbLigne = graphFlux.Rows.Count;
@@ -166,25 +166,25 @@ namespace Bibliotheque_Impression
                 int nbcolClassique = 8;
                 char ascii = (char)(64 + nbcolClassique);
 
-                worksheetcompare.Range[1, 1].Value = "";
-                worksheetcompare.Range[1, 2].Value = "ecart annuel vs besoin";
-                worksheetcompare.Range[1, 3].Value = "Evts sur stock";
-                worksheetcompare.Range[1, 4].Value = "Evol stock";
-                worksheetcompare.Range[1, 5].Value = "libelle Periode";
-                worksheetcompare.Range[1, 6].Value = "courbe Etiquette Evtstock";
-                worksheetcompare.Range[1, 7].Value = "etiquette de courbe evts stock";
-                worksheetcompare.Range[1, 8].Value = "série 9";
+                worksheet.Range[1, 1].Value = "";
+                worksheet.Range[1, 2].Value = "ecart annuel vs besoin";
+                worksheet.Range[1, 3].Value = "Evts sur stock";
+                worksheet.Range[1, 4].Value = "Evol stock";
+                worksheet.Range[1, 5].Value = "libelle Periode";
+                worksheet.Range[1, 6].Value = "courbe Etiquette Evtstock";
+                worksheet.Range[1, 7].Value = "etiquette de courbe evts stock";
+                worksheet.Range[1, 8].Value = "série 9";
 
                 for (int i = 0; i < nbLigne; i++)
                 {
-                    worksheetcompare.Range[i + 2, 1].Value = graphFlux.Rows[i].LibellePeriode;
-                    worksheetcompare.Range[i + 2, 2].Value = graphFlux.Rows[i].EcartVsBesoin;
-                    worksheetcompare.Range[i + 2, 3].Value = graphFlux.Rows[i].EventsStock;
-                    worksheetcompare.Range[i + 2, 4].Value = graphFlux.Rows[i].EvolStock;
-                    worksheetcompare.Range[i + 2, 5].Value = (graphFlux.Rows[i].LibellePeriode != " ") ? "0" : "";
-                    worksheetcompare.Range[i + 2, 6].Value = (graphFlux.Rows[i].LibelleStock.Length - 3 > 0) ? graphFlux.Rows[i].LibelleStock.Substring(0, graphFlux.Rows[i].LibelleStock.Length - 3) + "000" : "";
-                    worksheetcompare.Range[i + 2, 7].Value = graphFlux.Rows[i].LibelleStock;
-                    worksheetcompare.Range[i + 2, 8].Value = graphFlux.Rows[i].LibelleEvolStock;
+                    worksheet.Range[i + 2, 1].Value = graphFlux.Rows[i].LibellePeriode;
+                    worksheet.Range[i + 2, 2].Value = graphFlux.Rows[i].EcartVsBesoin;
+                    worksheet.Range[i + 2, 3].Value = graphFlux.Rows[i].EventsStock;
+                    worksheet.Range[i + 2, 4].Value = graphFlux.Rows[i].EvolStock;
+                    worksheet.Range[i + 2, 5].Value = (graphFlux.Rows[i].LibellePeriode != " ") ? "0" : "";
+                    worksheet.Range[i + 2, 6].Value = (graphFlux.Rows[i].LibelleStock.Length - 3 > 0) ? graphFlux.Rows[i].LibelleStock.Substring(0, graphFlux.Rows[i].LibelleStock.Length - 3) + "000" : "";
+                    worksheet.Range[i + 2, 7].Value = graphFlux.Rows[i].LibelleStock;
+                    worksheet.Range[i + 2, 8].Value = graphFlux.Rows[i].LibelleEvolStock;
 
                 }
                 IRange irang = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
@@ -213,11 +213,11 @@ namespace Bibliotheque_Impression
 
                 IWorkbook xlWorkbook = application.Workbooks.Open(RepertoireTemplate + "SYVITECGraphSuccession.xlsx");
 
-                IWorksheet worksheetcompare = xlWorkbook.Worksheets[0];
+                IWorksheet worksheet = xlWorkbook.Worksheets[0];
 
                 IChartShape objChart = ((ITabSheet)xlWorkbook.Worksheets[0]).Charts[0];
 
-                worksheetcompare.UsedRange.AutofitColumns();
+                worksheet.UsedRange.AutofitColumns();
                 TimeWatcher.Start("Import des données dans excel");
 
                 int nbLigne = graphFlux.Rows.Count;
@@ -225,29 +225,29 @@ namespace Bibliotheque_Impression
                 int nbcolClassique = 10;
                 char ascii = (char)(64 + nbcolClassique);
 
-                worksheetcompare.Range[1, 1].Value = "";
-                worksheetcompare.Range[1, 2].Value = "Droits de succession 1er décès";
-                worksheetcompare.Range[1, 3].Value = "Droits de succession 2nd décès";
-                worksheetcompare.Range[1, 4].Value = "Patrimoine résiduel";
-                worksheetcompare.Range[1, 5].Value = "Patrimoine en cas de vie";
-                worksheetcompare.Range[1, 6].Value = "libelle Periode";
-                worksheetcompare.Range[1, 7].Value = "courbe Etiquette Evtstock";
-                worksheetcompare.Range[1, 8].Value = "etiquette de courbe evts stock";
-                worksheetcompare.Range[1, 9].Value = "";
-                worksheetcompare.Range[1, 10].Value = "";
+                worksheet.Range[1, 1].Value = "";
+                worksheet.Range[1, 2].Value = "Droits de succession 1er décès";
+                worksheet.Range[1, 3].Value = "Droits de succession 2nd décès";
+                worksheet.Range[1, 4].Value = "Patrimoine résiduel";
+                worksheet.Range[1, 5].Value = "Patrimoine en cas de vie";
+                worksheet.Range[1, 6].Value = "libelle Periode";
+                worksheet.Range[1, 7].Value = "courbe Etiquette Evtstock";
+                worksheet.Range[1, 8].Value = "etiquette de courbe evts stock";
+                worksheet.Range[1, 9].Value = "";
+                worksheet.Range[1, 10].Value = "";
 
                 for (int i = 0; i < nbLigne; i++)
                 {
-                    worksheetcompare.Range[i + 2, 1].Value = graphFlux.Rows[i].LibellePeriode;
-                    worksheetcompare.Range[i + 2, 2].Value = graphFlux.Rows[i].DDS1;
-                    worksheetcompare.Range[i + 2, 3].Value = graphFlux.Rows[i].DDS2;
-                    worksheetcompare.Range[i + 2, 4].Value = graphFlux.Rows[i].EventsStock;
-                    worksheetcompare.Range[i + 2, 5].Value = graphFlux.Rows[i].EvolStock;
-                    worksheetcompare.Range[i + 2, 6].Value = (graphFlux.Rows[i].LibellePeriode != " ") ? "0" : "";
-                    worksheetcompare.Range[i + 2, 7].Value = (graphFlux.Rows[i].LibelleStock.Length - 3 > 0) ? graphFlux.Rows[i].LibelleStock.Substring(0, graphFlux.Rows[i].LibelleStock.Length - 3) + "000" : "";
-                    worksheetcompare.Range[i + 2, 8].Value = graphFlux.Rows[i].LibelleStock;
-                    worksheetcompare.Range[i + 2, 9].Value = graphFlux.Rows[i].LibelleEvolStock;
-                    worksheetcompare.Range[i + 2, 10].Value = "";
+                    worksheet.Range[i + 2, 1].Value = graphFlux.Rows[i].LibellePeriode;
+                    worksheet.Range[i + 2, 2].Value = graphFlux.Rows[i].DDS1;
+                    worksheet.Range[i + 2, 3].Value = graphFlux.Rows[i].DDS2;
+                    worksheet.Range[i + 2, 4].Value = graphFlux.Rows[i].EventsStock;
+                    worksheet.Range[i + 2, 5].Value = graphFlux.Rows[i].EvolStock;
+                    worksheet.Range[i + 2, 6].Value = (graphFlux.Rows[i].LibellePeriode != " ") ? "0" : "";
+                    worksheet.Range[i + 2, 7].Value = (graphFlux.Rows[i].LibelleStock.Length - 3 > 0) ? graphFlux.Rows[i].LibelleStock.Substring(0, graphFlux.Rows[i].LibelleStock.Length - 3) + "000" : "";
+                    worksheet.Range[i + 2, 8].Value = graphFlux.Rows[i].LibelleStock;
+                    worksheet.Range[i + 2, 9].Value = graphFlux.Rows[i].LibelleEvolStock;
+                    worksheet.Range[i + 2, 10].Value = "";
 
                 }
                 IRange irang = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
@@ -277,11 +277,11 @@ namespace Bibliotheque_Impression
 
                 IWorkbook xlWorkbook = application.Workbooks.Open(RepertoireTemplate + "SYVITECGraphStockMobilisable.xlsx");
 
-                IWorksheet worksheetcompare = xlWorkbook.Worksheets[0];
+                IWorksheet worksheet = xlWorkbook.Worksheets[0];
 
                 IChartShape objChart = ((ITabSheet)xlWorkbook.Worksheets[0]).Charts[0];
 
-                worksheetcompare.UsedRange.AutofitColumns();
+                worksheet.UsedRange.AutofitColumns();
                 TimeWatcher.Start("Import des données dans excel");
 
                 int nbLigne = graphFlux.Rows.Count;
@@ -289,23 +289,23 @@ namespace Bibliotheque_Impression
                 int nbcolClassique = 7;
                 char ascii = (char)(64 + nbcolClassique);
 
-                worksheetcompare.Range[1, 1].Value = "";
-                worksheetcompare.Range[1, 2].Value = "Patrimoine cédé";
-                worksheetcompare.Range[1, 3].Value = "Patrimoine mobilisable";
-                worksheetcompare.Range[1, 4].Value = "libelle Periode";
-                worksheetcompare.Range[1, 5].Value = "courbe Etiquette Evtstock";
-                worksheetcompare.Range[1, 6].Value = "etiquette de courbe evts stock";
-                worksheetcompare.Range[1, 7].Value = "série 9";
+                worksheet.Range[1, 1].Value = "";
+                worksheet.Range[1, 2].Value = "Patrimoine cédé";
+                worksheet.Range[1, 3].Value = "Patrimoine mobilisable";
+                worksheet.Range[1, 4].Value = "libelle Periode";
+                worksheet.Range[1, 5].Value = "courbe Etiquette Evtstock";
+                worksheet.Range[1, 6].Value = "etiquette de courbe evts stock";
+                worksheet.Range[1, 7].Value = "série 9";
 
                 for (int i = 0; i < nbLigne; i++)
                 {
-                    worksheetcompare.Range[i + 2, 1].Value = graphFlux.Rows[i].LibellePeriode;
-                    worksheetcompare.Range[i + 2, 2].Value = graphFlux.Rows[i].EventsStock;
-                    worksheetcompare.Range[i + 2, 3].Value = graphFlux.Rows[i].EvolStock;
-                    worksheetcompare.Range[i + 2, 4].Value = (graphFlux.Rows[i].LibellePeriode != " ") ? "0" : "";
-                    worksheetcompare.Range[i + 2, 5].Value = (graphFlux.Rows[i].LibelleStock.Length - 3 > 0) ? graphFlux.Rows[i].LibelleStock.Substring(0, graphFlux.Rows[i].LibelleStock.Length - 3) + "000" : "";
-                    worksheetcompare.Range[i + 2, 6].Value = graphFlux.Rows[i].LibelleStock;
-                    worksheetcompare.Range[i + 2, 7].Value = graphFlux.Rows[i].LibelleEvolStock;
+                    worksheet.Range[i + 2, 1].Value = graphFlux.Rows[i].LibellePeriode;
+                    worksheet.Range[i + 2, 2].Value = graphFlux.Rows[i].EventsStock;
+                    worksheet.Range[i + 2, 3].Value = graphFlux.Rows[i].EvolStock;
+                    worksheet.Range[i + 2, 4].Value = (graphFlux.Rows[i].LibellePeriode != " ") ? "0" : "";
+                    worksheet.Range[i + 2, 5].Value = (graphFlux.Rows[i].LibelleStock.Length - 3 > 0) ? graphFlux.Rows[i].LibelleStock.Substring(0, graphFlux.Rows[i].LibelleStock.Length - 3) + "000" : "";
+                    worksheet.Range[i + 2, 6].Value = graphFlux.Rows[i].LibelleStock;
+                    worksheet.Range[i + 2, 7].Value = graphFlux.Rows[i].LibelleEvolStock;
                 }
                 IRange irang = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
                 objChart.DataRange = irang;

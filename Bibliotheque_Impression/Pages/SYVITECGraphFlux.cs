@@ -45,7 +45,7 @@ namespace Bibliotheque_Impression.Pages
             #endregion
 
             #region graphe
-            WChart chartTest = null;
+            WChart chart = null;
             for (int k = 0; k < wordDocument.Sections[0].Paragraphs.Count; k++)
             {
 
@@ -55,7 +55,7 @@ namespace Bibliotheque_Impression.Pages
                 {
                     if (item is WChart)
                     {
-                        chartTest = (WChart)item;
+                        chart = (WChart)item;
                         break;
                     }
                 }
@@ -82,27 +82,27 @@ namespace Bibliotheque_Impression.Pages
 
             // Jagged array of rows by columns, the shape SetChartData takes; for example 3 periods
             // of 4 values give a 3 by 4 table.
-            object[][] tabOBject = new object[nbRows][];
+            object[][] tabObject = new object[nbRows][];
 
             #region copier les resultats dans tabObject
             for (int item = 0; item < nbRows; item++)
             {
-                tabOBject[item] = new object[nbCol];
+                tabObject[item] = new object[nbCol];
                 for (int j = 0; j < nbCol; j++)
                 {
-                    tabOBject[item][j] = listeValueRow[item].ValueRow[j];
+                    tabObject[item][j] = listeValueRow[item].ValueRow[j];
                 }
 
             }
             #endregion
 
             #region set values to chart
-            chartTest.SetChartData(tabOBject);
+            chart.SetChartData(tabObject);
             #endregion
 
             #region refresh
             // Refresh is called after SetChartData so the chart is redrawn from the new values.
-            chartTest.Refresh();
+            chart.Refresh();
             #endregion
             #endregion
 

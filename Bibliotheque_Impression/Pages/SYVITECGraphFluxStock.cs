@@ -92,7 +92,7 @@ namespace Bibliotheque_Impression.Pages
                 document.MailMerge.ClearFields = true;
                 document.MailMerge.RemoveEmptyGroup = true;
 
-                WChart chartAge = null;
+                WChart chart = null;
                 // Keeps the first chart found in each paragraph, so when the first section holds
                 // several charts, the last paragraph's chart wins. If none is found, SetChartData
                 // throws.
@@ -103,45 +103,45 @@ namespace Bibliotheque_Impression.Pages
                     {
                         if (field is WChart)
                         {
-                            chartAge = (WChart)field;
+                            chart = (WChart)field;
                             break;
                         }
                     }
                 }
 
                 // Row 0 holds the series headers, so 2 data rows take 3 chart rows.
-                Object[][] chartDataAge = new Object[ls + 1][];
-                chartDataAge[0] = new Object[colLength];
-                chartDataAge[0][0] = "";
-                chartDataAge[0][1] = "ecart annuel vs besoin";
-                chartDataAge[0][2] = "Evts sur stock";
-                chartDataAge[0][3] = "Evol stock";
-                chartDataAge[0][4] = "libelle Periode";
-                chartDataAge[0][5] = "courbe Etiquette Evtstock";
-                chartDataAge[0][6] = "etiquette de courbe evts stock";
-                chartDataAge[0][7] = "série 9";
+                Object[][] chartData = new Object[ls + 1][];
+                chartData[0] = new Object[colLength];
+                chartData[0][0] = "";
+                chartData[0][1] = "ecart annuel vs besoin";
+                chartData[0][2] = "Evts sur stock";
+                chartData[0][3] = "Evol stock";
+                chartData[0][4] = "libelle Periode";
+                chartData[0][5] = "courbe Etiquette Evtstock";
+                chartData[0][6] = "etiquette de courbe evts stock";
+                chartData[0][7] = "série 9";
                 for (int i = 0; i < ls; i++)
                 {
-                    chartDataAge[i + 1] = new Object[colLength];
-                    chartDataAge[i + 1][0] = Data.Rows[i].LibellePeriode;
-                    chartDataAge[i + 1][1] = Data.Rows[i].EcartVsBesoin;
-                    chartDataAge[i + 1][2] = Data.Rows[i].EventsStock;
-                    chartDataAge[i + 1][3] = Data.Rows[i].EvolStock;
+                    chartData[i + 1] = new Object[colLength];
+                    chartData[i + 1][0] = Data.Rows[i].LibellePeriode;
+                    chartData[i + 1][1] = Data.Rows[i].EcartVsBesoin;
+                    chartData[i + 1][2] = Data.Rows[i].EventsStock;
+                    chartData[i + 1][3] = Data.Rows[i].EvolStock;
                     // Puts 0 on rows with a real period label and leaves blank the rows whose
                     // label is a single space.
-                    chartDataAge[i + 1][4] = Data.Rows[i].LibellePeriode!=" "?"0":"";
+                    chartData[i + 1][4] = Data.Rows[i].LibellePeriode!=" "?"0":"";
                     // Replaces the last three characters with "000". For example, "12345" becomes
                     // "12000". Labels of three characters or fewer give an empty string, and a
                     // null label throws.
-                    chartDataAge[i + 1][5] = Data.Rows[i].LibelleStock.Length-3>0? Data.Rows[i].LibelleStock.Substring(0,Data.Rows[i].LibelleStock.Length-3)+"000": "";
-                    chartDataAge[i + 1][6] = Data.Rows[i].LibelleStock;
-                    chartDataAge[i + 1][7] = Data.Rows[i].LibelleEvolStock;
+                    chartData[i + 1][5] = Data.Rows[i].LibelleStock.Length-3>0? Data.Rows[i].LibelleStock.Substring(0,Data.Rows[i].LibelleStock.Length-3)+"000": "";
+                    chartData[i + 1][6] = Data.Rows[i].LibelleStock;
+                    chartData[i + 1][7] = Data.Rows[i].LibelleEvolStock;
                 }
 
                 // SetChartData replaces the template's sample data; Refresh then redraws the chart
                 // with the new values.
-                chartAge.SetChartData(chartDataAge);
-                chartAge.Refresh();
+                chart.SetChartData(chartData);
+                chart.Refresh();
             }
             tmpSections.Add(document.LastSection);
 

@@ -27,11 +27,11 @@ namespace Bibliotheque_Impression.Pages
             var SousTitre = "Horizons considérés : ";
             // Shown as free text under the table; the " \n " sequences split it into separate
             // lines in the generated page.
-            var BrickWall = "- Court terme: moins de 4 ans \n - Moyen terme: entre 4 et 8 ans \n - Long terme: plus de 8 ans \n \n Les montants indiqués en vert correspondent à des surplus, en rouge à des manques. Il s’agira d’arbitrer vos avoirs financiers au mieux de vos intérêts afin que chaque période soit assortie d’un montant total net au plus proche d’une valeur nulle. Le surplus éventuel qui constituerait une réserve de sécurité devrait idéalement être placé avec un horizon à long terme, assorti d’un rendement potentiel plus dynamique en contrepartie d’un risque assumé.";
+            var TexteApresTableau = "- Court terme: moins de 4 ans \n - Moyen terme: entre 4 et 8 ans \n - Long terme: plus de 8 ans \n \n Les montants indiqués en vert correspondent à des surplus, en rouge à des manques. Il s’agira d’arbitrer vos avoirs financiers au mieux de vos intérêts afin que chaque période soit assortie d’un montant total net au plus proche d’une valeur nulle. Le surplus éventuel qui constituerait une réserve de sécurité devrait idéalement être placé avec un horizon à long terme, assorti d’un rendement potentiel plus dynamique en contrepartie d’un risque assumé.";
 
             // Only the first argument carries client data; the remaining arguments are fixed
             // layout settings shared with the other table pages.
-            return GeneratePageTableauCode(Data.Arrays, null, 840, Titre, "", SousTitre, "", BrickWall, 4, null, 15, false, false, null, null, "SYVITECPage0-entete.docx", null);
+            return GeneratePageTableauCode(Data.Arrays, null, 840, Titre, "", SousTitre, "", TexteApresTableau, 4, null, 15, false, false, null, null, "SYVITECPage0-entete.docx", null);
         }
     }
 

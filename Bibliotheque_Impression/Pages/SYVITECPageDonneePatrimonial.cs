@@ -78,10 +78,10 @@ namespace Bibliotheque_Impression.Pages
             };
 
             // One flag per table, also matched by position; only the budget table gets it set.
-            var grass = new List<bool> { false, true, false };
+            var sautsDePage = new List<bool> { false, true, false };
             // Passes docSource through unchanged, so the page is built from the given document
             // when one is supplied.
-            return GeneratePageTableauCode(Data.Arrays, periodesValues, 840, "", "", "", "", "", 4, cellwiths, 15, false, true, null, grass, "SYVITECPage0-entete.docx", docSource);
+            return GeneratePageTableauCode(Data.Arrays, periodesValues, 840, "", "", "", "", "", 4, cellwiths, 15, false, true, null, sautsDePage, "SYVITECPage0-entete.docx", docSource);
         }
     }
 
