@@ -383,8 +383,7 @@ namespace Bibliotheque_Impression
                                     // 80*(4-3)+80+140 = 300.
                                     var widthadd = columns <= ColumnsNumber ? taillecoldeb * (ColumnsNumber - columns) + taillecoldeb : 0;
                                     var width = isPortrait ? 140 : 20;
-                                    var widthAdd = width + widthadd;
-                                    cell.Width = widthAdd;
+                                    cell.Width = width + widthadd;
                                 }
 
                                 if (HorizontalAlignement != null && HorizontalAlignement[NumTable].Count >= i + 1)
@@ -615,7 +614,7 @@ namespace Bibliotheque_Impression
                 {
                     // In paragraph mode, the code page writes into source itself. Nothing is
                     // imported from the returned list.
-                    var lstW = this.GeneratePageCodeWithSource(source); 
+                    this.GeneratePageCodeWithSource(source);
                 }
                 else
                 {
@@ -716,9 +715,7 @@ namespace Bibliotheque_Impression
             }
 
 
-            var result = document.LastSection;
-
-            return result;
+            return document.LastSection;
         }
 
         /// <summary>

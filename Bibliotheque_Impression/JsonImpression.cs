@@ -35,7 +35,7 @@ namespace Bibliotheque_Impression
 
                 Elements = serializer.Deserialize<List<JsonElementImpression>>(jsonReader);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 Elements = new List<JsonElementImpression>();
             }

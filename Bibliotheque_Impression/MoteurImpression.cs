@@ -118,13 +118,10 @@ namespace Bibliotheque_Impression
                 char ascii = (char)(64 + nbcol);
                 objChart.DataRange = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + nbLigne];
 
-                object[,] tab = new object[graphFlux.PeriodeValueEntiere.Count, graphFlux.PeriodeValueEntiere.First().ValueRow.Count];
-
                 for (int i = 0; i < graphFlux.PeriodeValueEntiere.Count; i++)
                 {
                     for (int j = 0; j < graphFlux.PeriodeValueEntiere.First().ValueRow.Count; j++)
                     {
-                        tab[i, j] = graphFlux.PeriodeValueEntiere[i].ValueRow[j];
                         worksheet.Range[i + 1, j + 1].Value = graphFlux.PeriodeValueEntiere[i].ValueRow[j];
                     }
                 }
@@ -187,8 +184,7 @@ namespace Bibliotheque_Impression
                     worksheet.Range[i + 2, 8].Value = graphFlux.Rows[i].LibelleEvolStock;
 
                 }
-                IRange irang = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
-                    objChart.DataRange = irang;
+                objChart.DataRange = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
 
                 TimeWatcher.Start("génération de l'image");
                 MemoryStream stream = new MemoryStream();
@@ -250,8 +246,7 @@ namespace Bibliotheque_Impression
                     worksheet.Range[i + 2, 10].Value = "";
 
                 }
-                IRange irang = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
-                objChart.DataRange = irang;
+                objChart.DataRange = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
 
                 TimeWatcher.Start("génération de l'image");
                 MemoryStream stream = new MemoryStream();
@@ -307,8 +302,7 @@ namespace Bibliotheque_Impression
                     worksheet.Range[i + 2, 6].Value = graphFlux.Rows[i].LibelleStock;
                     worksheet.Range[i + 2, 7].Value = graphFlux.Rows[i].LibelleEvolStock;
                 }
-                IRange irang = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
-                objChart.DataRange = irang;
+                objChart.DataRange = objChart.DataRange.Worksheet.Range["A1:" + ascii.ToString() + (nbLigne + 1).ToString()];
 
                 TimeWatcher.Start("génération de l'image");
                 MemoryStream stream = new MemoryStream();

@@ -157,11 +157,10 @@ namespace MireTor
             ObjectImpressionTeo i = new ObjectImpressionTeo();
             Sections = GetSections(Src);
             i.PageGarde = Sections.Exists(s => s.Libelle == "RMISSION1") ? GetGarde() : null;
-            // The cast makes both branches of the conditional the same type. A present section
-            // gives an empty page object, not null.
-            i.PageSommaire = (DataImpression)(Sections.Exists(s => s.Libelle == "RMISSION2") ? new DataSYVITECPage0() : null);
+            // A present section gives an empty page object, not null.
+            i.PageSommaire = Sections.Exists(s => s.Libelle == "RMISSION2") ? new DataSYVITECPage0() : null;
             i.PageCnil = Sections.Exists(s => s.Libelle == "RMISSION3") ? GetGarde() : null;
-            i.PageTeo = (DataImpression)(Sections.Exists(s => s.Libelle == "RMISSION4") ? new DataSYVITECPage0() : null);
+            i.PageTeo = Sections.Exists(s => s.Libelle == "RMISSION4") ? new DataSYVITECPage0() : null;
             i.PageProblematique = GetProlblematiquesTeo();
             i.PageStrategie = GetStrategieTeo();
             i.DetailsStrategie = GetDetailsStrategieTeo();
@@ -245,7 +244,6 @@ namespace MireTor
             // Multi-line text fields are split on the platform newline, and empty lines are
             // dropped, so each remaining line becomes one printed item.
             string[] t = situation.GetString("LIBSITFAM", 0).Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            string[] r = situation.GetString("LIBSITPROF", 0).Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string x in t)
             {
                 i.LibellePatrimoine.Add(new ImpString(x));
@@ -257,7 +255,6 @@ namespace MireTor
         {
             Section situation = Sections.SingleOrDefault(w => w.Libelle == "02");
             DataSYVITECPageContextSituation2 i = new DataSYVITECPageContextSituation2();
-            string[] t = situation.GetString("LIBSITFAM", 0).Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             string[] r = situation.GetString("LIBSITPROF", 0).Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             foreach (string x in r)
             {
@@ -510,7 +507,7 @@ namespace MireTor
                     string value = periodes[pp - 1].Single(w => w.Cle == "MTTRESSOURCE" && w.Index == nb).Valeur.Trim();
                     // An empty value counts as 0. Any other value must be an integer, or the
                     // conversion throws.
-                    tabRessource[nb, pp] = Convert.ToInt32(string.IsNullOrEmpty(value) ? 0 : Convert.ToInt32(value));
+                    tabRessource[nb, pp] = string.IsNullOrEmpty(value) ? 0 : Convert.ToInt32(value);
                     l[pp] = tabRessource[nb, pp].ToString("C0");
                 }
                 i.Lst.Add(l);
@@ -544,7 +541,7 @@ namespace MireTor
                 for (int pp = 1; pp <= s; pp++)
                 {
                     string value = periodes[pp - 1].Single(w => w.Cle == "MTTCHARGE" && w.Index == nb).Valeur.Trim();
-                    tabCharge[nb, pp] = Convert.ToInt32(string.IsNullOrEmpty(value) ? 0 : Convert.ToInt32(value));
+                    tabCharge[nb, pp] = string.IsNullOrEmpty(value) ? 0 : Convert.ToInt32(value);
                     l[pp] = tabCharge[nb, pp].ToString("C0");
                 }
                 i.Lst.Add(l);
@@ -574,7 +571,7 @@ namespace MireTor
             {
                 // The yearly living-cost need is the pair with index 0 in each period block.
                 string value = periodes[pp - 1].Single(w => w.Cle == "BESOINTRAINVIE" && w.Index == 0).Valeur.Trim();
-                tabBesoin[pp] = Convert.ToInt32(string.IsNullOrEmpty(value) ? 0 : Convert.ToInt32(value));
+                tabBesoin[pp] = string.IsNullOrEmpty(value) ? 0 : Convert.ToInt32(value);
                 l[pp] = tabBesoin[pp].ToString("C0");
             }
             i.Lst.Add(l);
@@ -1091,12 +1088,10 @@ namespace MireTor
             int j = periode.GetInt("NOMBREPERIODES", 0);
             int k = periode.GetInt("NOMBRERESSOURCES", 0);
             List<DateTime> dates = new List<DateTime>();
-            List<string> nomperiodes = new List<string>();
             List<int> duree = new List<int>();
             for (int b = 1; b <= j; b++)
             {
                 dates.Add(periode.GetDate("TABDATEPERIODE", b));
-                nomperiodes.Add(periode.GetString("TABLIBPERIODE", b));
                 // Period lengths in months come from section "06".
                 duree.Add(periodeNomPeriode.GetInt("DUREEPERIODEMOIS", b));
             }
@@ -1189,12 +1184,10 @@ namespace MireTor
             int j = periode.GetInt("NOMBREPERIODES", 0);
             int k = periode.GetInt("NOMBRERESSOURCES", 0);
             List<DateTime> dates = new List<DateTime>();
-            List<string> nomperiodes = new List<string>();
             List<int> duree = new List<int>();
             for (int b = 1; b <= j; b++)
             {
                 dates.Add(periode.GetDate("TABDATEPERIODE", b));
-                nomperiodes.Add(periode.GetString("TABLIBPERIODE", b));
                 duree.Add(periodeNomPeriode.GetInt("DUREEPERIODEMOIS", b));
             }
             List<string> s = new List<string> { "Periodes", "", "Besoin", "Ecart annuel vs besoin" };
@@ -1260,7 +1253,6 @@ namespace MireTor
             DataSYVITECGraphFluxStock i = new DataSYVITECGraphFluxStock();
             Section dataGraph = Sections.SingleOrDefault(w => w.Libelle == "09");
             Section periode = Sections.SingleOrDefault(w => w.Libelle == "04");
-            Section periodeNomPeriode = Sections.SingleOrDefault(w => w.Libelle == "06");
             DateTime dateDebut = periode.GetDate("TABDATEPERIODE", 1);
 
             int j = 1;
@@ -1295,7 +1287,6 @@ namespace MireTor
             DataSYVITECGraphSuccession i = new DataSYVITECGraphSuccession();
             Section dataGraph = Sections.SingleOrDefault(w => w.Libelle == "09");
             Section periode = Sections.SingleOrDefault(w => w.Libelle == "04");
-            Section periodeNomPeriode = Sections.SingleOrDefault(w => w.Libelle == "06");
 			DateTime dateDebut = periode.GetDate("TABDATEPERIODE", 1);
 
             int j = 1;
@@ -1333,7 +1324,6 @@ namespace MireTor
             DataSYVITECGraphStockMobilisable i = new DataSYVITECGraphStockMobilisable();
             Section dataGraph = Sections.SingleOrDefault(w => w.Libelle == "09B");
             Section periode = Sections.SingleOrDefault(w => w.Libelle == "04");
-            Section periodeNomPeriode = Sections.SingleOrDefault(w => w.Libelle == "06");
             DateTime dateDebut = periode.GetDate("TABDATEPERIODE", 1);
             int j = 1;
             // This chart's section is optional. When it is absent the chart has no rows.
@@ -1372,7 +1362,6 @@ namespace MireTor
         /// </summary>
         private static DescriptionAccompagnement GetsDescription(int Index)
         {
-            DescriptionAccompagnement i = new DescriptionAccompagnement();
             if (Accompagements == null)
             {
                 Import.InitListDescritionAccompagement();

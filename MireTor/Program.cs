@@ -197,7 +197,7 @@ namespace MireTor
 			Bibliotheque_Impression.TimeWatcher.Stop();
 
 			// The total is the sum of the steps' ticks.
-			string tim = "Total: " + new TimeSpan((long)Bibliotheque_Impression.TimeWatcher.LstResult.Sum(w => w.Item1.Ticks)).ToString("G");
+			string tim = "Total: " + new TimeSpan(Bibliotheque_Impression.TimeWatcher.LstResult.Sum(w => w.Item1.Ticks)).ToString("G");
 			foreach (Tuple<TimeSpan, string> result in Bibliotheque_Impression.TimeWatcher.LstResult)
 			{
 				tim += Environment.NewLine + result.Item2 + ": " + result.Item1.ToString("G");

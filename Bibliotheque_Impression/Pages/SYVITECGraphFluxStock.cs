@@ -73,8 +73,6 @@ namespace Bibliotheque_Impression.Pages
             // Eight chart columns: the category label plus seven series, matching the header cells
             // below.
             var colLength = 8;
-            // Comes out as 'H', the eighth column letter; it is not read again in this method.
-            var campLetter = (char)('A' + colLength - 1);
             WordDocument document = new WordDocument();
 
             // When the template is missing, a blank new document's last section is returned and no

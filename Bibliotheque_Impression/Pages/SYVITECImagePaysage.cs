@@ -56,7 +56,6 @@ namespace Bibliotheque_Impression.Pages
                     style.ParagraphFormat.Borders.Bottom.LineWidth = 1.5f;
 
 
-                    FileInfo info = new FileInfo(Fichier);
                     IWSection section = document.AddSection();
                     // The empty first paragraph pushes the title down by one line from the top of
                     // the page.
@@ -137,7 +136,6 @@ namespace Bibliotheque_Impression.Pages
             {
                 if (File.Exists(Fichier))
                 {
-                    FileInfo info = new FileInfo(Fichier);
                     IWSection section = document.AddSection();
                     IWParagraph paragraph = section.AddParagraph();
                     //Insertion de l'image

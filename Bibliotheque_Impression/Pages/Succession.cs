@@ -83,7 +83,6 @@ namespace Bibliotheque_Impression.Pages
             int nbLigne = Data.Rows.Count;
 
             int nbcolClassique = 8;
-            char ascii = (char)(64 + nbcolClassique);
 
             WordDocument doc = new WordDocument();
 
@@ -193,7 +192,6 @@ namespace Bibliotheque_Impression.Pages
             int nbLigne = Data.Rows.Count;
 
             int nbcolClassique = 7;
-            char ascii = (char)(64 + nbcolClassique);
 
             WordDocument doc = new WordDocument();
 
