@@ -135,7 +135,7 @@ namespace Bibliotheque_Impression
         internal virtual List<WSection> GeneratePageTableauComplet(List<List<SYVITECRow>> DataSource, List<PeriodeData> Descriptifs, int largeur = 840, string Titre = "", string Titre2BeforeTable = "", string Titre2AfterTable = "", string textBeforeTable = "", string textAfterTable = "")
         {
 
-            List<List<SYVITECRow>> DataSourceediv = new List<List<SYVITECRow>>();
+            List<List<SYVITECRow>> TablesCumulees = new List<List<SYVITECRow>>();
             List<DescriptionPeriode> TableTitres = new List<DescriptionPeriode>();
             foreach (List<SYVITECRow> l in DataSource)
             {
@@ -163,7 +163,7 @@ namespace Bibliotheque_Impression
                             }
                             lnew.Add(itemNew);
                         }
-                        DataSourceediv.Add(lnew);
+                        TablesCumulees.Add(lnew);
                     }
 
                 }
@@ -173,14 +173,14 @@ namespace Bibliotheque_Impression
             // tables produced, not as source tables.
             if(TableTitres.Count == 0)
             {
-                for (int line = 0; line < DataSourceediv.Count; line++)
+                for (int line = 0; line < TablesCumulees.Count; line++)
                 {
                     // The description is split into one paragraph per line, with blank lines
                     // dropped. The period date is shown as month/year.
                     TableTitres.Add(new DescriptionPeriode() { TitreNumPeriode = "Période " + (line + 1) , PhrasesDescription = Descriptifs[line].Description.Split(new string[] { Environment.NewLine },StringSplitOptions.RemoveEmptyEntries).ToList() , TitrePeriode = Descriptifs[line].Titre , DatePeriode = Descriptifs[line].DebutPeriode.ToString("MM/yyyy") });
                 }
             }
-            return GeneratePageTableauCode(DataSourceediv, TableTitres, largeur , Titre , Titre2BeforeTable , Titre2AfterTable , textBeforeTable , textAfterTable , ColMax: 4, SautDePageEntre: true);
+            return GeneratePageTableauCode(TablesCumulees, TableTitres, largeur , Titre , Titre2BeforeTable , Titre2AfterTable , textBeforeTable , textAfterTable , ColMax: 4, SautDePageEntre: true);
 
         }
 
